@@ -514,12 +514,13 @@ namespace MusicLister
                 musicfile m;
 				
 				foreach (System.IO.FileInfo fi in rgFiles) {
-					// The == comparison is case-sensitive, so only lower-case extensions such as
-					// ".mp3" are listed. A file named "SONG.MP3" is skipped.
-					if(fi.Extension == ".mp3" || fi.Extension==".wma" || fi.Extension==".ogg") {
+					// The extension is compared in lower case, so a file named "SONG.MP3" is listed
+					// as an MP3 file too.
+					string ext=fi.Extension.ToLower();
+					if(ext == ".mp3" || ext==".wma" || ext==".ogg") {
 						// The size is shown in whole kilobytes, and the division truncates. For
 						// example, 1500 bytes shows as 1 and 900 bytes shows as 0.
-						m=new musicfile(fi.Name,fi.Directory.ToString(),(int)(fi.Length/1024), fi.Extension);
+						m=new musicfile(fi.Name,fi.Directory.ToString(),(int)(fi.Length/1024), ext);
 						lmusicfiles.Add(m);
 						musiclist.Items.Add(m.getrow());
 				   }
@@ -541,11 +542,10 @@ namespace MusicLister
 
         void menuOpenDir_Click(object sender, System.EventArgs e) 
         {
-            musicBrowse.ShowDialog();
+            // Cancel leaves the list and the panels as they were.
+            if(musicBrowse.ShowDialog()!=DialogResult.OK) return;
             
 			musicpath=musicBrowse.SelectedPath;
-			// The dialog result is not checked. Cancel keeps the previous SelectedPath, so this
-			// returns only when no folder was ever chosen.
 			if(musicpath=="") return;
 		
 			// The list, the file table and the detail views are all cleared together, keeping the
@@ -753,6 +753,7 @@ namespace MusicLister
         {
 
 			conf.promptConf();
+			amazonID=conf.getConf();
         }
 
         void button1_Click(object sender, System.EventArgs e)

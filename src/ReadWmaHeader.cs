@@ -24,7 +24,7 @@ namespace MusicLister
 			Process p = Process.Start(psi);
 			xmloutput = p.StandardOutput.ReadToEnd();
             // Raw ampersands in tag text would make LoadXml throw, so they are escaped first.
-            xmloutput = xmloutput.Replace("&","&amp; ");
+            xmloutput = xmloutput.Replace("&","&amp;");
 		}
 
         public Hashtable getHeaderInfo()

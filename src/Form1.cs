@@ -46,7 +46,7 @@ namespace MusicLister
         private System.Windows.Forms.Button button1;
         private System.Windows.Forms.Label mp3listlabel;
         private string musicpath;
-        private string bigAlbumPic;
+        private string bigAlbumPic = "";
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.PictureBox pictureBox1;
         private System.Windows.Forms.PictureBox starpicbox;

@@ -138,11 +138,11 @@ namespace store
 			response.OutputStream.Write(data, 0, data.Length);
 		}
 
-		// A blank white picture of the given size, as PNG.
+		// A blank grey picture of the given size, as PNG.
 		private static void sendImage(HttpListenerResponse response, int width, int height)
 		{
 			Bitmap picture = new Bitmap(width, height);
-			Graphics.FromImage(picture).Clear(Color.White);
+			Graphics.FromImage(picture).Clear(Color.LightGray);
 			MemoryStream png = new MemoryStream();
 			picture.Save(png, ImageFormat.Png);
 			response.ContentType = "image/png";

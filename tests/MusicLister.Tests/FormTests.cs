@@ -44,6 +44,11 @@ namespace MusicLister.Tests
 			ListView list = Helpers.Get<ListView>(form, "musiclist");
 			var rows = list.Items.Cast<ListViewItem>().OrderBy(r => r.Text).Select(r => r.Text + " " + r.SubItems[1].Text + " " + r.SubItems[2].Text + " " + r.ImageIndex);
 			Assert.Equal(new[] {"a.ogg 2KB OGG 1", "B.MP3 0KB MP3 0"}, rows);
+
+			// Cancel leaves the list as it was.
+			Helpers.Answer(f => ((Button)f.CancelButton).PerformClick());
+			Helpers.Click(form, "menuOpenDir_Click");
+			Assert.Equal(2, list.Items.Count);
 		}
 
 		[Fact]

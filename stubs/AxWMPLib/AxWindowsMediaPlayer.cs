@@ -25,12 +25,11 @@ namespace AxWMPLib
 {
 	public class AxWindowsMediaPlayer : Control, ISupportInitialize, WMPLib.IWMPSettings, WMPLib.IWMPControls
 	{
-		private string url = "";
 		private WMPLib.WMPPlayState state = WMPLib.WMPPlayState.wmppsUndefined;
 
 		public AxHost.State OcxState { get; set; }
 
-		public bool autoStart { get; set; } = true;
+		public bool autoStart { get; set; }
 
 		public WMPLib.IWMPSettings settings { get { return this; } }
 
@@ -38,27 +37,19 @@ namespace AxWMPLib
 
 		public WMPLib.WMPPlayState playState { get { return state; } }
 
-		public string URL
-		{
-			get { return url; }
-			set
-			{
-				url = value;
-				if(autoStart) play();
-			}
-		}
+		public string URL { get; set; } = "";
 
 		public void play()
 		{
-			if(url == "") return;
+			if(URL == "") return;
 			state = WMPLib.WMPPlayState.wmppsPlaying;
-			Console.WriteLine("Media player: playing " + url);
+			Console.WriteLine("Media player: playing " + URL);
 		}
 
 		public void stop()
 		{
 			state = WMPLib.WMPPlayState.wmppsStopped;
-			Console.WriteLine("Media player: stopped " + url);
+			Console.WriteLine("Media player: stopped " + URL);
 		}
 
 		public void BeginInit() { }

@@ -40,17 +40,19 @@ namespace MusicLister
 			try
 			{
 				Stream source = wr.GetResponse().GetResponseStream();
-				picture.Image = Image.FromStream(source);
+				// This runs on a worker thread, so the picture box is set on its own thread.
+				Image image = Image.FromStream(source);
+				picture.Invoke((MethodInvoker)delegate { picture.Image = image; });
 
 			}
 			catch 
 			{
-				picture.Image = Image.FromFile("cd.bmp");
+				picture.Invoke((MethodInvoker)delegate { picture.Image = Image.FromFile("cd.bmp"); });
 			}
 			// An image of 1x1 or smaller counts as no cover and is replaced by the placeholder.
 			if(picture.Image.Size.Height <= 1 && picture.Image.Size.Width <= 1)
 			{
-				picture.Image = Image.FromFile("cd.bmp");
+				picture.Invoke((MethodInvoker)delegate { picture.Image = Image.FromFile("cd.bmp"); });
 			}
 
 		}
@@ -67,6 +69,7 @@ namespace MusicLister
 				Stream source = wr.GetResponse().GetResponseStream();
 				StreamReader reader = new StreamReader(source);
 				string stuff = reader.ReadToEnd();
+				reader.Close();
 				
 				//get album info
 				int Location = stuff.IndexOf("<li><b>ASIN:</b>", 0, stuff.Length);
@@ -80,7 +83,7 @@ namespace MusicLister
 					Asin = stuff.Substring (Location,10);
 					while(Asin == "")
 						continue;
-					listbox.AppendText("ASIN: "+Asin+"\n\n");
+					listbox.Invoke((MethodInvoker)delegate { listbox.AppendText("ASIN: "+Asin+"\n\n"); });
 
 				}
 
@@ -91,7 +94,9 @@ namespace MusicLister
 					// The review heading marker is 33 characters; adding 37 also skips the 4
 					// characters that follow it.
 					Location2 = Location2 + 37;
+					// A page with no customer reviews has no such section, so the review runs to the end.
 					int Location3 = stuff.IndexOf("<a name=\"cust-reviews-section\"></a>", 0, stuff.Length);
+					if(Location3 == -1) Location3 = stuff.Length;
 					string Text = stuff.Substring(Location2, Location3-Location2);
 					
 					//remove all html codes
@@ -104,11 +109,12 @@ namespace MusicLister
 						{
 							j = Text.IndexOf(">", i, Text.Length-i);
 							// This removes everything from '<' through the next '>'. The loop ends
-							// once no '<' remains.
+							// once no '<' remains, or at a '<' with no '>' after it, which is text.
+							if(j == -1) break;
 							Text = Text.Remove(i,j+1-i);
 						}						
 					}
-					listbox.AppendText("Editorial Review: \n"+Text);
+					listbox.Invoke((MethodInvoker)delegate { listbox.AppendText("Editorial Review: \n"+Text); });
 				}
 
 				//get star star picture
@@ -129,7 +135,7 @@ namespace MusicLister
 			}
 			catch(Exception)
 			{
-				picture.Image = Image.FromFile("nostar.bmp");
+				picture.Invoke((MethodInvoker)delegate { picture.Image = Image.FromFile("nostar.bmp"); });
 			}
 		}
 

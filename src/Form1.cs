@@ -484,21 +484,23 @@ namespace MusicLister
         void listmusicfiles1() 
         {
             // BeginUpdate is paired with EndUpdate after the traversal, including when it throws,
-            // so the list repaints once at the end.
-            musiclist.BeginUpdate();
+            // so the list repaints once at the end. This runs on the scan thread, so the controls
+            // are changed on their own thread through Invoke.
+            Invoke((MethodInvoker)delegate { musiclist.BeginUpdate(); });
             
             try {
                 listmusicfiles();
             } catch {
-                statusBar1.Panels[0].Text="Browse a Directory to list music files...";
+                Invoke((MethodInvoker)delegate { statusBar1.Panels[0].Text="Browse a Directory to list music files..."; });
             }
 
-            
-            mp3listlabel.Enabled = false;
-            mp3listlabel.Hide();
-            musiclist.EndUpdate();
-            menuOpenDir.Enabled=true;
-            statusBar1.Panels[0].Text="Directory Traversing Finished";
+            Invoke((MethodInvoker)delegate {
+                mp3listlabel.Enabled = false;
+                mp3listlabel.Hide();
+                musiclist.EndUpdate();
+                menuOpenDir.Enabled=true;
+                statusBar1.Panels[0].Text="Directory Traversing Finished";
+            });
         }
 
 
@@ -506,7 +508,7 @@ namespace MusicLister
 		{
             // This runs on every recursive call. Only listmusicfiles1 turns the menu back on,
             // after the whole tree is done.
-            menuOpenDir.Enabled=false;
+            Invoke((MethodInvoker)delegate { menuOpenDir.Enabled=false; });
 			
 			try {
 				System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(musicpath); 
@@ -521,8 +523,7 @@ namespace MusicLister
 						// The size is shown in whole kilobytes, and the division truncates. For
 						// example, 1500 bytes shows as 1 and 900 bytes shows as 0.
 						m=new musicfile(fi.Name,fi.Directory.ToString(),(int)(fi.Length/1024), ext);
-						lmusicfiles.Add(m);
-						musiclist.Items.Add(m.getrow());
+						Invoke((MethodInvoker)delegate { lmusicfiles.Add(m); musiclist.Items.Add(m.getrow()); });
 				   }
 				}
 
@@ -747,6 +748,7 @@ namespace MusicLister
             Pen p = new Pen(Color.Navy,2);
             // This draws the rule under the title box at y 33, inset 5 pixels on each side.
             e.Graphics.DrawLine(p,5,33,panel1.Size.Width - 5,33);
+            p.Dispose();
         }
 
         void menuItem5_Click(object sender, System.EventArgs e)
@@ -819,6 +821,7 @@ namespace MusicLister
             Pen p = new Pen(Color.Navy,2);
             // This draws the rule at y 171 that sits above the "Rating:" label.
             e.Graphics.DrawLine(p,5,171,panel2.Size.Width - 5,171);
+            p.Dispose();
 
         }
 

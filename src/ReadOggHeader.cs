@@ -14,14 +14,15 @@ namespace MusicLister
 
 		public ReadOggHeader(string path)
 		{
-			// The stream stays open for the object's lifetime and is closed only by the finalizer,
-			// so each read continues where the previous one stopped.
+			// The stream stays open until getHeaderInfo has read its pages, so each read continues
+			// where the previous one stopped.
 			f = File.OpenRead(path);
 		}
 
 		~ReadOggHeader()
 		{
-			f.Close();
+			// f is null when the file could not be opened.
+			if(f != null) f.Close();
 		}
 		
 		public Hashtable getHeaderInfo()
@@ -31,6 +32,7 @@ namespace MusicLister
             // expected.
             read_header();
 			Hashtable infohash = read_header();
+			f.Close();
             return infohash;
 		}
 
@@ -67,8 +69,10 @@ namespace MusicLister
 				byte[] packet = new byte[packet_size];
 				System.Array.Clear(packet,0,(int)packet_size);
 				f.Read(packet,0,(int)packet_size);
-				UTF7Encoding encoding2 = new UTF7Encoding();
-				string	packetinfo = encoding2.GetString(packet,0,(int)packet_size);
+				// Vorbis comments are UTF-8. The added zero ends the last comment as the next
+				// comment's length field ends the others.
+				UTF8Encoding encoding2 = new UTF8Encoding();
+				string	packetinfo = encoding2.GetString(packet,0,(int)packet_size)+"\0";
 				byte firstbyteofpacket = packet[0];
 				// Packet type 3 followed by "vorbis" marks the comment header. Any other page
 				// leaves the table empty.
@@ -80,7 +84,11 @@ namespace MusicLister
 						string[] matchstrings = {"TITLE","ARTIST","ALBUM","GENRE","YEAR","COMMENT"};
 						foreach(string atkey in matchstrings)
 						{
-							int index = packetinfo.IndexOf(atkey+"=");
+							// A comment starts after the zero byte that ends its length field, so a
+							// key is not found inside a longer one such as ALBUMARTIST. The search is
+							// ordinal, as a culture-aware one skips the zero.
+							int index = packetinfo.IndexOf("\0"+atkey+"=", StringComparison.Ordinal);
+							if(index != -1) index++;
 							string foundvalue = "";
 							if(index != -1)
 								foundvalue = packetinfo.Substring(

@@ -23,6 +23,7 @@ namespace MusicLister
             
 			Process p = Process.Start(psi);
 			xmloutput = p.StandardOutput.ReadToEnd();
+			p.Close();
             // Raw ampersands in tag text would make LoadXml throw, so they are escaped first.
             xmloutput = xmloutput.Replace("&","&amp;");
 		}
@@ -38,25 +39,25 @@ namespace MusicLister
 				// Each Tag element is read as name in child 0 and value in child 1.
 				string nametag = node.ChildNodes[0].InnerText;
 				string subnametag = node.ChildNodes[1].InnerText;
-                // Blank values are skipped, so they fall through to the "" defaults below. Add
-                // throws if the same tag name appears twice.
+                // Blank values are skipped, so they fall through to the "" defaults below. A tag
+                // that appears twice keeps its last value.
                 if(subnametag.Trim() != "")
 				    switch(nametag.ToLower())
 				    {
 					    case "wm/albumtitle":
-						    infohash.Add("ALBUM",subnametag.Trim());
+						    infohash["ALBUM"]=subnametag.Trim();
 						    break;
 					    case "wm/genre":
-						    infohash.Add("GENRE",subnametag.Trim());
+						    infohash["GENRE"]=subnametag.Trim();
 						    break;
 					    case "author":
-						    infohash.Add("ARTIST",subnametag.Trim());
+						    infohash["ARTIST"]=subnametag.Trim();
 						    break;
 					    case "title":
-						    infohash.Add("TITLE",subnametag.Trim());
+						    infohash["TITLE"]=subnametag.Trim();
 						    break;
 					    case "wm/year":
-						    infohash.Add("YEAR",subnametag.Trim());
+						    infohash["YEAR"]=subnametag.Trim();
 						    break;
 				    }
 			}

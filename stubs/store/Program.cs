@@ -124,9 +124,10 @@ namespace store
 			string html = "<html><head><title>" + title + "</title></head><body>\n<h1>" + title + "</h1> by "
 				+ SecurityElement.Escape(album.GetAttribute("artist")) + "\n<ul><li><b>ASIN:</b> "
 				+ album.GetAttribute("asin") + "</li></ul>\n<b class=h1>Editorial Reviews</b><br>"
-				+ album["review"].InnerText + "\n<a name=\"cust-reviews-section\"></a>\n<h2>Customer Reviews</h2>\n";
+				+ album["review"].InnerText + "\n";
+			// An album with no rating has no customer reviews, so its page has no such section.
 			if(album.GetAttribute("rating") != "")
-				html += "<img src=\"" + site + "/image/stars\" width=64 height=12 border=0> "
+				html += "<a name=\"cust-reviews-section\"></a>\n<h2>Customer Reviews</h2>\n<img src=\"" + site + "/image/stars\" width=64 height=12 border=0> "
 					+ album.GetAttribute("rating") + " out of 5 stars\n";
 			return html + "</body></html>";
 		}

@@ -16,6 +16,8 @@ namespace MusicLister.Tests
 		{
 			// The program loads its pictures and runs id3tag.exe from the current folder.
 			Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+			// A control used from a thread other than its own throws, as under the .NET debugger.
+			Control.CheckForIllegalCrossThreadCalls = true;
 			Thread store = new Thread(() => global::store.Program.Main(new[] {"8089"}));
 			store.IsBackground = true;
 			store.Start();

@@ -34,12 +34,19 @@ namespace MusicLister.Tests
 		[Fact]
 		public void OggReadsVorbisComments()
 		{
-			Assert.Equal("Ogg Title|Ogg Artist|Ogg Album|2001||Jazz", tags(new ReadOggHeader(Path.Combine("data", "song.ogg")).getHeaderInfo()));
+			// UTF-8 text, and an ALBUMARTIST comment before ARTIST.
+			Assert.Equal("Café + Crème|Ogg Artist|Ogg Album|2001||Jazz", tags(new ReadOggHeader(Path.Combine("data", "song.ogg")).getHeaderInfo()));
+
+			// A reader whose file could not be opened has no stream, and its finalizer must not throw:
+			// that ends the program.
+			object reader = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ReadOggHeader));
+			reader.GetType().GetMethod("Finalize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(reader, null);
 		}
 
 		[Fact]
 		public void WmaReadsTagsThroughId3tag()
 		{
+			// This file, made by ffmpeg, carries its title and author twice.
 			Assert.Equal("Rock & Roll Night|Test Band|Night Songs|1999||Rock", tags(new ReadWmaHeader(Path.Combine("data", "song.wma")).getHeaderInfo()));
 		}
 	}

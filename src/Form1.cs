@@ -358,7 +358,7 @@ namespace MusicLister
             this.bplay.Size = new System.Drawing.Size(56, 23);
             this.bplay.TabIndex = 5;
             this.bplay.Text = "Play";
-            this.bplay.Click += new System.EventHandler(this.button1_Click);
+            this.bplay.Click += new System.EventHandler(this.bplay_Click);
             // 
             // bstop
             // 
@@ -369,7 +369,7 @@ namespace MusicLister
             this.bstop.Size = new System.Drawing.Size(56, 23);
             this.bstop.TabIndex = 6;
             this.bstop.Text = "Stop";
-            this.bstop.Click += new System.EventHandler(this.button2_Click);
+            this.bstop.Click += new System.EventHandler(this.bstop_Click);
             // 
             // button1
             // 
@@ -380,7 +380,7 @@ namespace MusicLister
             this.button1.Size = new System.Drawing.Size(104, 24);
             this.button1.TabIndex = 7;
             this.button1.Text = "Amazon Browser";
-            this.button1.Click += new System.EventHandler(this.button1_Click_1);
+            this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
             // mp3listlabel
             // 
@@ -758,7 +758,7 @@ namespace MusicLister
 			amazonID=conf.getConf();
         }
 
-        void button1_Click(object sender, System.EventArgs e)
+        void bplay_Click(object sender, System.EventArgs e)
         {
             // The play state is compared by its enum name as text. Any other state, such as
             // paused, does not call stop before the new URL is set.
@@ -769,7 +769,7 @@ namespace MusicLister
             wmp.Ctlcontrols.play();
         }
 
-        void button2_Click(object sender, System.EventArgs e)
+        void bstop_Click(object sender, System.EventArgs e)
         {
             if(wmp.playState.ToString()=="wmppsPlaying"){
                 wmp.Ctlcontrols.stop();
@@ -802,7 +802,7 @@ namespace MusicLister
             doSearching();
         }
 
-        private void button1_Click_1(object sender, System.EventArgs e) {
+        private void button1_Click(object sender, System.EventArgs e) {
 			// With no store page from the last lookup, a warning is shown instead.
 			if(currenturl.Trim() != "") {
 				Browse.openPage(currenturl);

@@ -56,10 +56,10 @@ namespace MusicLister.Tests
 		{
 			AxWMPLib.AxWindowsMediaPlayer wmp = Helpers.Get<AxWMPLib.AxWindowsMediaPlayer>(form, "wmp");
 			form.GetType().GetField("currentSelected", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, "song.mp3");
-			Helpers.Click(form, "button1_Click");
+			Helpers.Click(form, "bplay_Click");
 			Assert.Equal("wmppsPlaying", wmp.playState.ToString());
 			Assert.Equal("song.mp3", wmp.URL);
-			Helpers.Click(form, "button2_Click");
+			Helpers.Click(form, "bstop_Click");
 			Assert.Equal("wmppsStopped", wmp.playState.ToString());
 		}
 

@@ -680,22 +680,22 @@ namespace MusicLister
 		{
 			
 			string args1="";
-			string t=h["ARTIST"].ToString();
-			string x=h["TITLE"].ToString();
+			string artist=h["ARTIST"].ToString();
+			string title=h["TITLE"].ToString();
 			
-			if(t=="" && x=="") {
+			if(artist=="" && title=="") {
 				return "";
 			}
 
-			t=t.Trim();
-			x=x.Trim();
+			artist=artist.Trim();
+			title=title.Trim();
 
-			// The first try uses the labelled form with powersearch. The retry at 623 sends plain
-			// "artist title" words to search.
+			// The first try uses the labelled form with powersearch. The retry in doSearching sends
+			// plain "artist title" words to search.
 			if(tryout==0) {
-				args1="artist: " + t + " and title: " + x;
+				args1="artist: " + artist + " and title: " + title;
 			} else {
-				args1 = t + " " + x;
+				args1 = artist + " " + title;
 			}
 			
 			return args1;

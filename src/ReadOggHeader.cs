@@ -43,18 +43,18 @@ namespace MusicLister
 
 			f.Read(headerbytes, 0, 27);
 			UTF7Encoding encoding = new UTF7Encoding();
-			String hash = encoding.GetString(headerbytes,0,4);
-			if(hash=="OggS")
+			String capturepattern = encoding.GetString(headerbytes,0,4);
+			if(capturepattern=="OggS")
 			{
 				// Byte 26 of a page header is the segment count, and that many lacing bytes follow
 				// the 27 fixed bytes.
 				uint header_size = (uint)headerbytes[26]+27; 
-				byte[] firstbyte = new byte[header_size-27];
-				f.Read(firstbyte,0,(int)header_size-27);
+				byte[] lacingvalues = new byte[header_size-27];
+				f.Read(lacingvalues,0,(int)header_size-27);
 				byte[] header = new byte[header_size];
 				System.Array.Clear(header,0,(int)header_size);
 				System.Array.Copy(headerbytes,0,header,0,27);
-				System.Array.Copy(firstbyte,0,header,27,header_size-27);
+				System.Array.Copy(lacingvalues,0,header,27,header_size-27);
 			
 			
 
@@ -73,10 +73,9 @@ namespace MusicLister
 				// comment's length field ends the others.
 				UTF8Encoding encoding2 = new UTF8Encoding();
 				string	packetinfo = encoding2.GetString(packet,0,(int)packet_size)+"\0";
-				byte firstbyteofpacket = packet[0];
 				// Packet type 3 followed by "vorbis" marks the comment header. Any other page
 				// leaves the table empty.
-				if(firstbyteofpacket == 3)
+				if(packet[0] == 3)
 				{
 					string id = packetinfo.Substring(1,6);
 					if(id == "vorbis")

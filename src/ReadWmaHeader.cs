@@ -38,26 +38,26 @@ namespace MusicLister
 			{
 				// Each Tag element is read as name in child 0 and value in child 1.
 				string nametag = node.ChildNodes[0].InnerText;
-				string subnametag = node.ChildNodes[1].InnerText;
+				string valuetag = node.ChildNodes[1].InnerText;
                 // Blank values are skipped, so they fall through to the "" defaults below. A tag
                 // that appears twice keeps its last value.
-                if(subnametag.Trim() != "")
+                if(valuetag.Trim() != "")
 				    switch(nametag.ToLower())
 				    {
 					    case "wm/albumtitle":
-						    infohash["ALBUM"]=subnametag.Trim();
+						    infohash["ALBUM"]=valuetag.Trim();
 						    break;
 					    case "wm/genre":
-						    infohash["GENRE"]=subnametag.Trim();
+						    infohash["GENRE"]=valuetag.Trim();
 						    break;
 					    case "author":
-						    infohash["ARTIST"]=subnametag.Trim();
+						    infohash["ARTIST"]=valuetag.Trim();
 						    break;
 					    case "title":
-						    infohash["TITLE"]=subnametag.Trim();
+						    infohash["TITLE"]=valuetag.Trim();
 						    break;
 					    case "wm/year":
-						    infohash["YEAR"]=subnametag.Trim();
+						    infohash["YEAR"]=valuetag.Trim();
 						    break;
 				    }
 			}

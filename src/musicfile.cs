@@ -13,18 +13,18 @@ namespace MusicLister
 		private int size;
 		private string format;
 
-		public musicfile(string name, string loc, int size, string fformat)
+		public musicfile(string name, string loc, int size, string extension)
 		{
 			this.Name = name;
 			this.Location = loc;
 			this.size = size;
 			// Any extension other than these three leaves format null, and the file shows with
 			// image 0.
-			if(fformat == ".mp3")
+			if(extension == ".mp3")
 				this.format = "MP3";
-			else if(fformat == ".wma")
+			else if(extension == ".wma")
 				this.format = "WMA";
-			else if(fformat == ".ogg")
+			else if(extension == ".ogg")
 				this.format = "OGG";
 		}
 
@@ -46,8 +46,7 @@ namespace MusicLister
 			else if(format=="WMA")
 				imgindex = 2;
 
-			ListViewItem row = new ListViewItem(temp, imgindex);
-			return row;
+			return new ListViewItem(temp, imgindex);
 		}
 
 		/// <summary>

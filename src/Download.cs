@@ -79,8 +79,7 @@ namespace MusicLister
 					// The ASIN marker is 16 characters, so adding 17 also skips the one character
 					// after it; the next 10 characters are taken as the product code.
 					Location = Location + 17;
-					string Asin = "";
-					Asin = stuff.Substring (Location,10);
+					string Asin = stuff.Substring (Location,10);
 					while(Asin == "")
 						continue;
 					listbox.Invoke((MethodInvoker)delegate { listbox.AppendText("ASIN: "+Asin+"\n\n"); });

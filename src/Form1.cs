@@ -778,9 +778,7 @@ namespace MusicLister
 
         private void menuItem9_Click(object sender, System.EventArgs e)
         {
-            aboutbox c;
-            c=new aboutbox();
-            c.ShowDialog();
+            new aboutbox().ShowDialog();
 
         }
 
